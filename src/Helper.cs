@@ -149,7 +149,7 @@ namespace WordprocessingML2HTML
                 if (strTargetPath.EndsWith(".wmf"))
                 {
                     //wmf images need to be converted
-                    Image img = Image.FromStream(stream);
+                    Image img = new Bitmap(Image.FromStream(stream));
                     string strTargetPathNew = strTargetPath.Substring(0, strTargetPath.Length - 4) + "_converted.png";
                     int iLastSlashNew = strTargetPathNew.LastIndexOf("/");
                     string strImageMediaNameNew = strTargetPathNew.Substring(iLastSlashNew, strTargetPathNew.Length - iLastSlashNew);

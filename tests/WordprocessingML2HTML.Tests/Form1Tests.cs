@@ -71,6 +71,62 @@ namespace WordprocessingML2HTML.Tests {
         }
 
         [Fact]
+        public void ConvertWritesTheWholeBodyWithWhatTheHelperFinds() {
+            string strDir = Convert(false, "dividingStyle");
+            string strHtml = File.ReadAllText(Path.Combine(strDir, "index.html"));
+            Assert.Contains("<link rel=\"stylesheet\" type=\"text/css\" href=\"styles.css\" />", strHtml);
+            Assert.Contains("<p class=\"Heading1\"> Chapter one</p>", strHtml);
+            Assert.Contains("Plain <span style=\"font-weight:bold;\">bold</span>", strHtml);
+            Assert.Contains("<a href=\"https://example.com/\">link</a>", strHtml);
+            Assert.Contains("<span class=\"tab\" style=\"display:inline-block;width:36pt\">", strHtml);
+            Assert.Contains("<ol start=\"2\" type=\"1\" style=\"margin-top:0;margin-bottom:0;padding-left:36pt\">", strHtml);
+            Assert.Contains("<p class=\"ListNumber\">1.  Step</p>", strHtml);
+            Assert.Contains("<p class=\"ListNumber\">2.  Step</p>", strHtml);
+            Assert.Contains("<p class=\"\"> Cell</p>", strHtml);
+            Assert.Contains("</sup> Footnote text.</p>", strHtml);
+            Assert.Contains("</sup> Endnote text.</p>", strHtml);
+            Assert.Contains("<img src=\"media/image1.png\"", strHtml);
+            Assert.Contains("<img src=\"media/image2_converted.png\"", strHtml);
+            Assert.Contains("Last words", strHtml);
+            Assert.True(File.Exists(Path.Combine(strDir, "media", "image1.png")));
+            Assert.Equal(0x89, File.ReadAllBytes(Path.Combine(strDir, "media", "image2_converted.png"))[0]);
+            Assert.False(File.Exists(Path.Combine(strDir, "part1.html")));
+        }
+
+        [Fact]
+        public void DividingBySectionsWritesAPagePerSectionAndLinksEach() {
+            string strDir = Convert(true, "dividingStyle");
+            string strIndex = File.ReadAllText(Path.Combine(strDir, "index.html"));
+            Assert.Contains("<a href=\"part1.html\">Section 1</a>", strIndex);
+            Assert.Contains("<a href=\"part2.html\">Section 2</a>", strIndex);
+            Assert.DoesNotContain("Chapter", strIndex);
+            string strPart1 = File.ReadAllText(Path.Combine(strDir, "part1.html"));
+            Assert.Contains("Report", strPart1);
+            Assert.Contains("End of section one", strPart1);
+            Assert.DoesNotContain("Chapter two", strPart1);
+            string strPart2 = File.ReadAllText(Path.Combine(strDir, "part2.html"));
+            Assert.StartsWith("<!DOCTYPE html>", strPart2);
+            Assert.Contains("Chapter two", strPart2);
+            Assert.Contains("Last words", strPart2);
+            Assert.False(File.Exists(Path.Combine(strDir, "part3.html")));
+        }
+
+        [Fact]
+        public void DividingByStylesStartsAPageAtEachParagraphOfTheJoinedStyles() {
+            // "Title" and "Heading1" joined as btnConvert_Click joins the chosen ids; the
+            // "Normal" paragraphs, contained in neither, divide nothing.
+            string strDir = Convert(false, "Heading1Title");
+            Assert.Contains("<a href=\"part3.html\">Chapter two</a>", File.ReadAllText(Path.Combine(strDir, "index.html")));
+            Assert.DoesNotContain("Chapter one", File.ReadAllText(Path.Combine(strDir, "part1.html")));
+            string strPart2 = File.ReadAllText(Path.Combine(strDir, "part2.html"));
+            Assert.Contains("<title>Chapter one</title>", strPart2);
+            Assert.Contains("End of section one", strPart2);
+            Assert.DoesNotContain("Chapter two", strPart2);
+            Assert.Contains("Last words", File.ReadAllText(Path.Combine(strDir, "part3.html")));
+            Assert.False(File.Exists(Path.Combine(strDir, "part4.html")));
+        }
+
+        [Fact]
         public void AboutShowsTheProgramsNameAndVersion() {
             using (AboutBox1 about = new AboutBox1()) {
                 string strText = string.Join(" ", about.Controls.Cast<Control>().Select(control => control.Text));
@@ -98,6 +154,20 @@ namespace WordprocessingML2HTML.Tests {
         bool Load() {
             MyPackage.packagePath = MakeDocx();
             return (bool)Call("InitializeMyPackage");
+        }
+
+        /// <summary>
+        /// Converts the test package into a new folder as btnConvert_Click does once the folder is
+        /// chosen, and returns that folder.
+        /// </summary>
+        string Convert(bool bDivideBySections, string strDividingStyle) {
+            Load();
+            MyPackage.bDivideBySections = bDivideBySections;
+            MyPackage.dividingStyle = strDividingStyle;
+            MyPackage.strOutputDirectory = Path.Combine(strTempDir, "out");
+            MyPackage.strStylesheetsPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Stylesheets");
+            Call("ConvertProcess");
+            return MyPackage.strOutputDirectory;
         }
 
         static string Paragraph(string strStyle, string strText, string strProperties = "") {

@@ -127,6 +127,19 @@ namespace WordprocessingML2HTML.Tests {
         }
 
         [Fact]
+        public void ConvertWritesEachStyleAsACssRuleAfterTheStyleItIsBasedOn() {
+            string strCss = File.ReadAllText(Path.Combine(Convert(false, "dividingStyle"), "styles.css"));
+            Assert.Equal("body, p { font-family:'Verdana'; font-size:11pt; }\n" +
+                "p { color:#333333; }\n" +
+                "span { }\n" +
+                ".Normal { color:#333333; }\n" +
+                ".DefaultParagraphFont { }\n" +
+                ".Title { color:#333333; text-align:center; margin-top:12pt; line-height:1.5; font-family:'Georgia'; }\n" +
+                ".Heading1 { color:#333333; font-weight:bold; font-size:16pt; }\n" +
+                ".ListNumber { color:#333333; margin-left:36pt; text-indent:-18pt; }\n", strCss);
+        }
+
+        [Fact]
         public void AboutShowsTheProgramsNameAndVersion() {
             using (AboutBox1 about = new AboutBox1()) {
                 string strText = string.Join(" ", about.Controls.Cast<Control>().Select(control => control.Text));

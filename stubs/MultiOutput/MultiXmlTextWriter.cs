@@ -102,11 +102,9 @@ namespace MultiOutput {
                 bInPendingAttribute = true;
                 bInHref = localName == "href" && string.IsNullOrEmpty(ns);
             }
-            else if (Redirected == null) {
-                base.WriteStartAttribute(prefix, localName, ns);
-            }
             else {
-                Redirected.WriteStartAttribute(prefix, localName, ns);
+                XmlTextWriter writer = Redirected;
+                if (writer == null) base.WriteStartAttribute(prefix, localName, ns); else writer.WriteStartAttribute(prefix, localName, ns);
             }
         }
 
@@ -114,11 +112,9 @@ namespace MultiOutput {
             if (bInPendingAttribute) {
                 bInPendingAttribute = false;
             }
-            else if (Redirected == null) {
-                base.WriteEndAttribute();
-            }
             else {
-                Redirected.WriteEndAttribute();
+                XmlTextWriter writer = Redirected;
+                if (writer == null) base.WriteEndAttribute(); else writer.WriteEndAttribute();
             }
         }
 
@@ -126,52 +122,60 @@ namespace MultiOutput {
             if (bInPendingAttribute) {
                 if (bInHref) sbPendingHref.Append(text);
             }
-            else if (Redirected == null) {
-                base.WriteString(text);
-            }
             else {
-                Redirected.WriteString(text);
+                XmlTextWriter writer = Redirected;
+                if (writer == null) base.WriteString(text); else writer.WriteString(text);
             }
         }
 
         public override void WriteRaw(string data) {
-            if (Redirected == null) base.WriteRaw(data); else Redirected.WriteRaw(data);
+            XmlTextWriter writer = Redirected;
+            if (writer == null) base.WriteRaw(data); else writer.WriteRaw(data);
         }
 
         public override void WriteRaw(char[] buffer, int index, int count) {
-            if (Redirected == null) base.WriteRaw(buffer, index, count); else Redirected.WriteRaw(buffer, index, count);
+            XmlTextWriter writer = Redirected;
+            if (writer == null) base.WriteRaw(buffer, index, count); else writer.WriteRaw(buffer, index, count);
         }
 
         public override void WriteChars(char[] buffer, int index, int count) {
-            if (Redirected == null) base.WriteChars(buffer, index, count); else Redirected.WriteChars(buffer, index, count);
+            XmlTextWriter writer = Redirected;
+            if (writer == null) base.WriteChars(buffer, index, count); else writer.WriteChars(buffer, index, count);
         }
 
         public override void WriteWhitespace(string ws) {
-            if (Redirected == null) base.WriteWhitespace(ws); else Redirected.WriteWhitespace(ws);
+            XmlTextWriter writer = Redirected;
+            if (writer == null) base.WriteWhitespace(ws); else writer.WriteWhitespace(ws);
         }
 
         public override void WriteComment(string text) {
-            if (Redirected == null) base.WriteComment(text); else Redirected.WriteComment(text);
+            XmlTextWriter writer = Redirected;
+            if (writer == null) base.WriteComment(text); else writer.WriteComment(text);
         }
 
         public override void WriteCData(string text) {
-            if (Redirected == null) base.WriteCData(text); else Redirected.WriteCData(text);
+            XmlTextWriter writer = Redirected;
+            if (writer == null) base.WriteCData(text); else writer.WriteCData(text);
         }
 
         public override void WriteProcessingInstruction(string name, string text) {
-            if (Redirected == null) base.WriteProcessingInstruction(name, text); else Redirected.WriteProcessingInstruction(name, text);
+            XmlTextWriter writer = Redirected;
+            if (writer == null) base.WriteProcessingInstruction(name, text); else writer.WriteProcessingInstruction(name, text);
         }
 
         public override void WriteEntityRef(string name) {
-            if (Redirected == null) base.WriteEntityRef(name); else Redirected.WriteEntityRef(name);
+            XmlTextWriter writer = Redirected;
+            if (writer == null) base.WriteEntityRef(name); else writer.WriteEntityRef(name);
         }
 
         public override void WriteCharEntity(char ch) {
-            if (Redirected == null) base.WriteCharEntity(ch); else Redirected.WriteCharEntity(ch);
+            XmlTextWriter writer = Redirected;
+            if (writer == null) base.WriteCharEntity(ch); else writer.WriteCharEntity(ch);
         }
 
         public override void WriteSurrogateCharEntity(char lowChar, char highChar) {
-            if (Redirected == null) base.WriteSurrogateCharEntity(lowChar, highChar); else Redirected.WriteSurrogateCharEntity(lowChar, highChar);
+            XmlTextWriter writer = Redirected;
+            if (writer == null) base.WriteSurrogateCharEntity(lowChar, highChar); else writer.WriteSurrogateCharEntity(lowChar, highChar);
         }
     }
 }

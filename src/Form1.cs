@@ -61,6 +61,8 @@ namespace WordprocessingML2HTML {
         /// </summary>
         private bool InitializeMyPackage() {
             string strRelativeUri = "";
+            // The URIs of a file chosen before are cleared, so a part this file lacks stays null.
+            MyPackage.uriMainPart = MyPackage.uriStyles = MyPackage.uriNumbering = MyPackage.uriTheme = MyPackage.uriSettings = MyPackage.uriFootnotes = MyPackage.uriEndnotes = null;
             // MyPackage.package is assigned here because DataBindStyles reads the package through
             // that field rather than through the local variable.
             using (Package package = MyPackage.package = Package.Open(MyPackage.packagePath, FileMode.Open, FileAccess.Read)) {
@@ -112,7 +114,7 @@ namespace WordprocessingML2HTML {
                     // Each related part is found by its relationship Type attribute, and only the
                     // first match is used. The Target is relative to the main part's directory, so
                     // "styles.xml" becomes "/word" + "/styles.xml" = "/word/styles.xml". A type
-                    // with no match leaves its URI unchanged.
+                    // with no match leaves its URI null.
                     XPathNavigator xpn = xpnRelsNav.SelectSingleNode(String.Format("//*[@Type ='{0}']/@Target", Constants.Relationships.Styles));
                     if (xpn != null) {
                         string str = xpn.ToString();
@@ -160,6 +162,11 @@ namespace WordprocessingML2HTML {
         /// which btnAddStyle_Click ignores.
         /// </summary>
         private void DataBindStyles() {
+            // A package without a styles part has no styles to list.
+            if (MyPackage.uriStyles == null) {
+                ddlStyles.DataSource = null;
+                return;
+            }
             PackagePart p = MyPackage.package.GetPart(MyPackage.uriStyles);
             var x = new XPathDocument(p.GetStream());
             var xNav = x.CreateNavigator();
@@ -180,7 +187,7 @@ namespace WordprocessingML2HTML {
             foreach (XPathNavigator style in xNav.Select("//w:style[@w:type = 'paragraph']", nsManager)) {
                 DataRow rowStyle = dtStyles.NewRow();
                 rowStyle["styleId"] =  style.GetAttribute("styleId", Constants.NameSpaces.W); // value
-                rowStyle["styleName"] = style.SelectSingleNode("w:name/@w:val", nsManager).ToString(); // displayed
+                rowStyle["styleName"] = (style.SelectSingleNode("w:name/@w:val", nsManager) ?? style.SelectSingleNode("@w:styleId", nsManager)).ToString(); // displayed, the id when unnamed
                 dtStyles.Rows.Add(rowStyle);
             }
 
@@ -290,8 +297,9 @@ namespace WordprocessingML2HTML {
                 MyPackage.strStylesheetsPath = Path.Combine(Application.StartupPath, "Stylesheets");
                 try {
                     tbProcess.SelectionStart = tbProcess.Text.Length;
-                    // All step groups are disabled during conversion. Afterwards only gbStep1 is
-                    // re-enabled, so the steps start again from choosing a file.
+                    // All step groups are disabled during conversion. Afterwards, also after a
+                    // failure, only gbStep1 is re-enabled, so the steps start again from choosing
+                    // a file.
                     gbStep1.Enabled = false;
                     gbStep2.Enabled = false;
                     gbStep3.Enabled = false;
@@ -303,6 +311,7 @@ namespace WordprocessingML2HTML {
                 catch (Exception ex) {
                     MessageBox.Show(ex.Message);
                     tbProcess.Text += "Failed." + Environment.NewLine;
+                    gbStep1.Enabled = true;
                 }
 
                 // after conversion
@@ -352,29 +361,31 @@ namespace WordprocessingML2HTML {
         /// Runs the XSLT at strXslPath over xPathDoc into index.html in the output directory,
         /// creating that directory if needed. The stylesheet receives DivideBySection and
         /// DividingStyle as parameters in the empty namespace. Any exception is shown in a message
-        /// box here and is not passed to the caller.
+        /// box here and then passed on to the caller.
         /// </summary>
         public static void Transform(XPathDocument xPathDoc, string strXslPath) {
             try {
                 var xsl = new XslCompiledTransform();
                 xsl.Load(strXslPath);
                 System.IO.Directory.CreateDirectory(MyPackage.strOutputDirectory);
-                var xsltWriter = new MultiXmlTextWriter(System.IO.Path.Combine(MyPackage.strOutputDirectory, "index.html"), System.Text.Encoding.UTF8);
-                XsltArgumentList xslArg = new XsltArgumentList();
-                xsltWriter.Formatting = System.Xml.Formatting.Indented;
-                Helper bbHelper = new Helper();
-                // The Helper extension object under "urn:convertor.helper" is registered only when
-                // the main part's relationships part exists.
-                if (MyPackage.package.PartExists(MyPackage.uriMainPart_Rels)) {
-                    xslArg.AddExtensionObject("urn:convertor.helper", bbHelper);
+                using (var xsltWriter = new MultiXmlTextWriter(System.IO.Path.Combine(MyPackage.strOutputDirectory, "index.html"), System.Text.Encoding.UTF8)) {
+                    XsltArgumentList xslArg = new XsltArgumentList();
+                    xsltWriter.Formatting = System.Xml.Formatting.Indented;
+                    Helper bbHelper = new Helper();
+                    // The Helper extension object under "urn:convertor.helper" is registered only when
+                    // the main part's relationships part exists.
+                    if (MyPackage.package.PartExists(MyPackage.uriMainPart_Rels)) {
+                        xslArg.AddExtensionObject("urn:convertor.helper", bbHelper);
+                    }
+                    xslArg.AddParam("DivideBySection", "", MyPackage.bDivideBySections);
+                    xslArg.AddParam("DividingStyle", "", MyPackage.dividingStyle); // for dividing by style
+                    xsl.Transform(xPathDoc, xslArg, xsltWriter);
+                    xsltWriter.Close();
                 }
-                xslArg.AddParam("DivideBySection", "", MyPackage.bDivideBySections);
-                xslArg.AddParam("DividingStyle", "", MyPackage.dividingStyle); // for dividing by style
-                xsl.Transform(xPathDoc, xslArg, xsltWriter);
-                xsltWriter.Close();
             }
             catch (Exception e) {
                 MessageBox.Show(string.Format("Exception: {0}", e.ToString()));
+                throw;
             }
         }
 
@@ -389,16 +400,17 @@ namespace WordprocessingML2HTML {
                 var x = new XPathDocument(part.GetStream());
                 var xsl = new XslCompiledTransform();
                 xsl.Load(Path.Combine(MyPackage.strStylesheetsPath, "Styles.xslt"));
-                var wr = new XmlTextWriter(Path.Combine(MyPackage.strOutputDirectory, "styles.css"), System.Text.Encoding.UTF8);
-                var xslArg = new XsltArgumentList();
-                var bbHelper = new Helper();
-                xslArg.AddExtensionObject("urn:convertor.helper", bbHelper);
-                xslArg.AddParam("DefaultStyleParagraph", "", bbHelper.DefaultStyleParagraph);
-                xslArg.AddParam("DefaultStyleRun", "", bbHelper.DefaultStyleRun);
-                xslArg.AddParam("DefaultStyleTable", "", bbHelper.DefaultStyleTable);
-                xslArg.AddParam("DefaultStyleNumbering", "", bbHelper.DefaultStyleNumbering);
-                xsl.Transform(x, xslArg, wr);
-                wr.Close();
+                using (var wr = new XmlTextWriter(Path.Combine(MyPackage.strOutputDirectory, "styles.css"), System.Text.Encoding.UTF8)) {
+                    var xslArg = new XsltArgumentList();
+                    var bbHelper = new Helper();
+                    xslArg.AddExtensionObject("urn:convertor.helper", bbHelper);
+                    xslArg.AddParam("DefaultStyleParagraph", "", bbHelper.DefaultStyleParagraph);
+                    xslArg.AddParam("DefaultStyleRun", "", bbHelper.DefaultStyleRun);
+                    xslArg.AddParam("DefaultStyleTable", "", bbHelper.DefaultStyleTable);
+                    xslArg.AddParam("DefaultStyleNumbering", "", bbHelper.DefaultStyleNumbering);
+                    xsl.Transform(x, xslArg, wr);
+                    wr.Close();
+                }
             }
         }
 

@@ -149,11 +149,14 @@ namespace WordprocessingML2HTML
                 if (strTargetPath.EndsWith(".wmf"))
                 {
                     //wmf images need to be converted
-                    Image img = new Bitmap(Image.FromStream(stream));
+                    Image imgMetafile = Image.FromStream(stream);
+                    Image img = new Bitmap(imgMetafile);
                     string strTargetPathNew = strTargetPath.Substring(0, strTargetPath.Length - 4) + "_converted.png";
                     int iLastSlashNew = strTargetPathNew.LastIndexOf("/");
                     string strImageMediaNameNew = strTargetPathNew.Substring(iLastSlashNew, strTargetPathNew.Length - iLastSlashNew);
                     img.Save(Path.Combine(MyPackage.strOutputDirectory, "media" + strImageMediaNameNew), ImageFormat.Png);
+                    img.Dispose();
+                    imgMetafile.Dispose();
                     strTargetPath = strTargetPathNew;
                 }
                 else
@@ -189,7 +192,7 @@ namespace WordprocessingML2HTML
             {
                 case "type":
                     string numFmt = navAbstractNum.SelectSingleNode(string.Format("w:lvl[@w:ilvl='{0}']/w:numFmt/@w:val", iLevel), manager).ToString();
-                    if (numFmt == "decimal" || numFmt == "lowerLetter" || numFmt == "lowerRoman" || numFmt == "upperLetter" || numFmt == "upperRoman")
+                    if (numFmt != "bullet")
                         return "numbered";
                     else
                         return "bullet";
@@ -205,10 +208,14 @@ namespace WordprocessingML2HTML
 
         public int GetDefaultTabStops()
         {
+            // Without a settings part or its w:defaultTabStop, the default of 720 twips applies.
+            if (xdocSettings == null)
+                return 720;
             XPathNavigator navSettings = xdocSettings.CreateNavigator();
             XmlNamespaceManager manager = new XmlNamespaceManager(navSettings.NameTable);
             manager.AddNamespace("w", Constants.NameSpaces.W);
-            return Int32.Parse(navSettings.SelectSingleNode("/w:settings/w:defaultTabStop/@w:val", manager).ToString());
+            XPathNavigator navDefaultTabStop = navSettings.SelectSingleNode("/w:settings/w:defaultTabStop/@w:val", manager);
+            return navDefaultTabStop != null ? Int32.Parse(navDefaultTabStop.ToString()) : 720;
         }
 
         public string GetThemeFont(string strType)

@@ -60,6 +60,16 @@ namespace MultiOutput {
             sbPendingHref = null;
         }
 
+        /// <summary>
+        /// Also closes the files of exsl:document elements still open, as after a failed transform.
+        /// </summary>
+        public override void Close() {
+            while (stRedirections.Count > 0) {
+                stRedirections.Pop().writer.Close();
+            }
+            base.Close();
+        }
+
         public override void WriteStartElement(string prefix, string localName, string ns) {
             XmlTextWriter writer = Redirected;
             if (localName == "document" && ns == strExsltCommon) {

@@ -50,6 +50,13 @@ namespace WordprocessingML2HTML.Tests {
             DataTable dtStyles = (DataTable)Field<ComboBox>("ddlStyles").DataSource;
             Assert.Equal(new[] { "-- choose style --", "Normal", "Title", "heading 1", "List Number" },
                 dtStyles.Rows.Cast<DataRow>().Select(row => (string)row["styleName"]));
+            // Chosen again without its numbering part, the file keeps no URI for that part.
+            using (Package package = Package.Open(MyPackage.packagePath, FileMode.Open)) {
+                PackagePart main = package.GetPart(MyPackage.uriMainPart);
+                main.DeleteRelationship(main.GetRelationshipsByType(Constants.Relationships.Numbering).First().Id);
+            }
+            Assert.True((bool)Call("InitializeMyPackage"));
+            Assert.Null(MyPackage.uriNumbering);
         }
 
         [Fact]

@@ -371,11 +371,11 @@ namespace WordprocessingML2HTML {
                 using (var xsltWriter = new MultiXmlTextWriter(System.IO.Path.Combine(MyPackage.strOutputDirectory, "index.html"), System.Text.Encoding.UTF8)) {
                     XsltArgumentList xslArg = new XsltArgumentList();
                     xsltWriter.Formatting = System.Xml.Formatting.Indented;
-                    Helper bbHelper = new Helper();
+                    Helper helper = new Helper();
                     // The Helper extension object under "urn:convertor.helper" is registered only when
                     // the main part's relationships part exists.
                     if (MyPackage.package.PartExists(MyPackage.uriMainPart_Rels)) {
-                        xslArg.AddExtensionObject("urn:convertor.helper", bbHelper);
+                        xslArg.AddExtensionObject("urn:convertor.helper", helper);
                     }
                     xslArg.AddParam("DivideBySection", "", MyPackage.bDivideBySections);
                     xslArg.AddParam("DividingStyle", "", MyPackage.dividingStyle); // for dividing by style
@@ -402,12 +402,12 @@ namespace WordprocessingML2HTML {
                 xsl.Load(Path.Combine(MyPackage.strStylesheetsPath, "Styles.xslt"));
                 using (var wr = new XmlTextWriter(Path.Combine(MyPackage.strOutputDirectory, "styles.css"), System.Text.Encoding.UTF8)) {
                     var xslArg = new XsltArgumentList();
-                    var bbHelper = new Helper();
-                    xslArg.AddExtensionObject("urn:convertor.helper", bbHelper);
-                    xslArg.AddParam("DefaultStyleParagraph", "", bbHelper.DefaultStyleParagraph);
-                    xslArg.AddParam("DefaultStyleRun", "", bbHelper.DefaultStyleRun);
-                    xslArg.AddParam("DefaultStyleTable", "", bbHelper.DefaultStyleTable);
-                    xslArg.AddParam("DefaultStyleNumbering", "", bbHelper.DefaultStyleNumbering);
+                    var helper = new Helper();
+                    xslArg.AddExtensionObject("urn:convertor.helper", helper);
+                    xslArg.AddParam("DefaultStyleParagraph", "", helper.DefaultStyleParagraph);
+                    xslArg.AddParam("DefaultStyleRun", "", helper.DefaultStyleRun);
+                    xslArg.AddParam("DefaultStyleTable", "", helper.DefaultStyleTable);
+                    xslArg.AddParam("DefaultStyleNumbering", "", helper.DefaultStyleNumbering);
                     xsl.Transform(x, xslArg, wr);
                     wr.Close();
                 }

@@ -34,41 +34,41 @@ namespace WordprocessingML2HTML
             // Open required parts.
             relationsPart = MyPackage.package.GetPart(MyPackage.uriMainPart_Rels);
             xdocRel = new XPathDocument(relationsPart.GetStream());
-            PackagePart partNum;
+            PackagePart part;
             try
             {
-                partNum = MyPackage.package.GetPart(MyPackage.uriNumbering);
-                xdocNum = new XPathDocument(partNum.GetStream());
+                part = MyPackage.package.GetPart(MyPackage.uriNumbering);
+                xdocNum = new XPathDocument(part.GetStream());
             }
             catch { } 
             try
             {
-                partNum = MyPackage.package.GetPart(MyPackage.uriSettings);
-                xdocSettings = new System.Xml.XPath.XPathDocument(partNum.GetStream());
+                part = MyPackage.package.GetPart(MyPackage.uriSettings);
+                xdocSettings = new System.Xml.XPath.XPathDocument(part.GetStream());
             }
             catch { } 
             try
             {
-                partNum = MyPackage.package.GetPart(MyPackage.uriTheme);
-                xdocTheme = new XPathDocument(partNum.GetStream());
+                part = MyPackage.package.GetPart(MyPackage.uriTheme);
+                xdocTheme = new XPathDocument(part.GetStream());
             }
             catch { } 
             try
             {
-                partNum = MyPackage.package.GetPart(MyPackage.uriStyles);
-                xdocStyles = new XPathDocument(partNum.GetStream());
+                part = MyPackage.package.GetPart(MyPackage.uriStyles);
+                xdocStyles = new XPathDocument(part.GetStream());
             }
             catch { } 
             try
             {
-                partNum = MyPackage.package.GetPart(MyPackage.uriFootnotes);
-                xdocFootnotes = new XPathDocument(partNum.GetStream());
+                part = MyPackage.package.GetPart(MyPackage.uriFootnotes);
+                xdocFootnotes = new XPathDocument(part.GetStream());
             }
             catch { } 
             try
             {
-                partNum = MyPackage.package.GetPart(MyPackage.uriEndnotes);
-                xdocEndnotes = new XPathDocument(partNum.GetStream());
+                part = MyPackage.package.GetPart(MyPackage.uriEndnotes);
+                xdocEndnotes = new XPathDocument(part.GetStream());
             }
             catch { }
             // Get Default Styles

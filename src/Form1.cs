@@ -20,7 +20,6 @@ using System.Xml;
 using System.IO.Packaging;
 using WordprocessingML2HTML.Properties;
 using MultiOutput;
-using WordprocessingML2HTML;
 
 namespace WordprocessingML2HTML {
 
@@ -117,33 +116,27 @@ namespace WordprocessingML2HTML {
                     // with no match leaves its URI null.
                     XPathNavigator xpn = xpnRelsNav.SelectSingleNode(String.Format("//*[@Type ='{0}']/@Target", Constants.Relationships.Styles));
                     if (xpn != null) {
-                        string str = xpn.ToString();
-                        MyPackage.uriStyles = new Uri(MyPackage.strMainPartDirectory + AddSlash(str), UriKind.Relative);
+                        MyPackage.uriStyles = new Uri(MyPackage.strMainPartDirectory + AddSlash(xpn.ToString()), UriKind.Relative);
                     }
                     xpn = xpnRelsNav.SelectSingleNode(String.Format("//*[@Type ='{0}']/@Target", Constants.Relationships.Numbering));
                     if (xpn != null) {
-                        string str = xpn.ToString();
-                        MyPackage.uriNumbering = new Uri(MyPackage.strMainPartDirectory + AddSlash(str), UriKind.Relative);
+                        MyPackage.uriNumbering = new Uri(MyPackage.strMainPartDirectory + AddSlash(xpn.ToString()), UriKind.Relative);
                     }
                     xpn = xpnRelsNav.SelectSingleNode(String.Format("//*[@Type ='{0}']/@Target", Constants.Relationships.Theme));
                     if (xpn != null) {
-                        string str = xpn.ToString();
-                        MyPackage.uriTheme = new Uri(MyPackage.strMainPartDirectory + AddSlash(str), UriKind.Relative);
+                        MyPackage.uriTheme = new Uri(MyPackage.strMainPartDirectory + AddSlash(xpn.ToString()), UriKind.Relative);
                     }
                     xpn = xpnRelsNav.SelectSingleNode(String.Format("//*[@Type ='{0}']/@Target", Constants.Relationships.Settings));
                     if (xpn != null) {
-                        string str = xpn.ToString();
-                        MyPackage.uriSettings = new Uri(MyPackage.strMainPartDirectory + AddSlash(str), UriKind.Relative);
+                        MyPackage.uriSettings = new Uri(MyPackage.strMainPartDirectory + AddSlash(xpn.ToString()), UriKind.Relative);
                     }
                     xpn = xpnRelsNav.SelectSingleNode(String.Format("//*[@Type ='{0}']/@Target", Constants.Relationships.Footnotes));
                     if (xpn != null) {
-                        string str = xpn.ToString();
-                        MyPackage.uriFootnotes = new Uri(MyPackage.strMainPartDirectory + AddSlash(str), UriKind.Relative);
+                        MyPackage.uriFootnotes = new Uri(MyPackage.strMainPartDirectory + AddSlash(xpn.ToString()), UriKind.Relative);
                     }
                     xpn = xpnRelsNav.SelectSingleNode(String.Format("//*[@Type ='{0}']/@Target", Constants.Relationships.Endnotes));
                     if (xpn != null) {
-                        string str = xpn.ToString();
-                        MyPackage.uriEndnotes = new Uri(MyPackage.strMainPartDirectory + AddSlash(str), UriKind.Relative);
+                        MyPackage.uriEndnotes = new Uri(MyPackage.strMainPartDirectory + AddSlash(xpn.ToString()), UriKind.Relative);
                     }
                 }
 
@@ -367,10 +360,10 @@ namespace WordprocessingML2HTML {
             try {
                 var xsl = new XslCompiledTransform();
                 xsl.Load(strXslPath);
-                System.IO.Directory.CreateDirectory(MyPackage.strOutputDirectory);
-                using (var xsltWriter = new MultiXmlTextWriter(System.IO.Path.Combine(MyPackage.strOutputDirectory, "index.html"), System.Text.Encoding.UTF8)) {
+                Directory.CreateDirectory(MyPackage.strOutputDirectory);
+                using (var xsltWriter = new MultiXmlTextWriter(Path.Combine(MyPackage.strOutputDirectory, "index.html"), Encoding.UTF8)) {
                     XsltArgumentList xslArg = new XsltArgumentList();
-                    xsltWriter.Formatting = System.Xml.Formatting.Indented;
+                    xsltWriter.Formatting = Formatting.Indented;
                     Helper helper = new Helper();
                     // The Helper extension object under "urn:convertor.helper" is registered only when
                     // the main part's relationships part exists.
@@ -400,7 +393,7 @@ namespace WordprocessingML2HTML {
                 var x = new XPathDocument(part.GetStream());
                 var xsl = new XslCompiledTransform();
                 xsl.Load(Path.Combine(MyPackage.strStylesheetsPath, "Styles.xslt"));
-                using (var wr = new XmlTextWriter(Path.Combine(MyPackage.strOutputDirectory, "styles.css"), System.Text.Encoding.UTF8)) {
+                using (var wr = new XmlTextWriter(Path.Combine(MyPackage.strOutputDirectory, "styles.css"), Encoding.UTF8)) {
                     var xslArg = new XsltArgumentList();
                     var helper = new Helper();
                     xslArg.AddExtensionObject("urn:convertor.helper", helper);

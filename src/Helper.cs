@@ -44,7 +44,7 @@ namespace WordprocessingML2HTML
             try
             {
                 part = MyPackage.package.GetPart(MyPackage.uriSettings);
-                xdocSettings = new System.Xml.XPath.XPathDocument(part.GetStream());
+                xdocSettings = new XPathDocument(part.GetStream());
             }
             catch { } 
             try
